@@ -39,7 +39,7 @@ public class platform_movement : MonoBehaviour {
 		
 		if (Input.GetButtonDown("Fire1")){
 			// Spawns one unit above the platform so the pellet does not start inside it.
-			Rigidbody pelletCopy = Instantiate(pelletPrefab, transform.position + new Vector3(0,1,0), Quaternion.identity) as Rigidbody;
+			Rigidbody pelletCopy = Instantiate(pelletPrefab, transform.position + Vector3.up, Quaternion.identity) as Rigidbody;
 			pelletCopy.velocity = transform.TransformDirection(Vector3.up * initialVelocity);
 			pelletsFired += 1;
 		}
