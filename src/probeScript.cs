@@ -3,7 +3,7 @@ using UnityEngine;
 public class probeScript : MonoBehaviour 
 {
 	public Color colorStart = Color.red;
-	public Color colorEnd = new Color(0, 0, 0, 1);
+	public Color colorEnd = Color.black;
 	
 	public float duration = 1.0F;
 	

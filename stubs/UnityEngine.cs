@@ -25,6 +25,7 @@ namespace UnityEngine {
 		public float r, g, b, a;
 		public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
 		public static Color red => new Color(1, 0, 0, 1);
+		public static Color black => new Color(0, 0, 0, 1);
 		public static Color Lerp(Color a, Color b, float t) {
 			t = Math.Clamp(t, 0, 1);
 			return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
