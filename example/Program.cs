@@ -10,6 +10,8 @@ public static class Program {
 		return g;
 	}
 
+	public static GameObject Find(string name) => Scene.objects.Find(g => g.name == name);
+
 	static Transform Ship(string name, int maxHealth) {
 		GameObject ship = new GameObject(name) { tag = "enemyShip" };
 		ship.AddComponent<ships_Behaviour>().maxHealth = maxHealth;
@@ -66,7 +68,7 @@ public static class Program {
 				if (int.TryParse(word, out int count)) frames = count;
 				else if (pair[0] == "click") GUI.clicked = pair[1];
 				else if (pair[0] == "hit") {
-					GameObject a = Scene.objects.Find(g => g.name == pair[1]), b = Scene.objects.Find(g => g.name == pair[2]);
+					GameObject a = Find(pair[1]), b = Find(pair[2]);
 					if (a == null || b == null) Console.WriteLine("no live object named " + (a == null ? pair[1] : pair[2]));
 					else {
 						a.SendMessage("OnCollisionEnter", new Collision(b));

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Program;
 
 // One class, so that the tests, which share the engine's static state, run one at a time.
 public class GameTests {
@@ -14,8 +15,6 @@ public class GameTests {
 		GUI.clicked = Application.levelAsked = null;
 		AudioListener.pause = Application.quitAsked = false;
 	}
-
-	static GameObject Find(string name) => Scene.objects.Find(g => g.name == name);
 
 	static void Touch(GameObject target, GameObject striker) => target.SendMessage("OnCollisionEnter", new Collision(striker));
 
